@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AttackWay : MonoBehaviour
+{
+    public void AoeAttack(float range)
+    {
+        
+    }
+}
