@@ -12,7 +12,7 @@ public class Base : MonoBehaviour
     [HideInInspector]
     public bool FlyState;
     [HideInInspector]
-    public int[] SKill=new int[10];
+    public int[] SKill=new int[13];
     int continuitygetattack=1;
     float recovergetattackcd=0.1f;
     int continuityattack=1;
@@ -167,15 +167,15 @@ public class Base : MonoBehaviour
             }
         }
     }
-    public virtual void GetAttack(float damage,GameObject attacker)
+    public virtual void GetAttack(float damage,GameObject attacker=null)
     {
         Health-=damage;
         abilitybreak=true;
     }
     public virtual void Die()
     {
-        // Grants the player the skill slot at index haveskill, which must be 0..9 since SKill has
-        // 10 slots.
+        // Grants the player the skill slot at index haveskill, which must be 0..12 since SKill has
+        // 13 slots.
         DataBase.Player.GetComponent<Base>().SKill[haveskill]=1;
         DataBase.AllEnemy.Remove(gameObject);
         DataBase.CanInteractive.Remove(gameObject);

@@ -63,7 +63,6 @@ public class BaseUi : MonoBehaviour
         DataBase.Playerdie = false;
         DataBase.bossdie = false;
         DataBase.boss = false;
-        DataBase.DC = null;
         DataBase.PlayerHealthBar = 200;
         DataBase.NormalBar = 0;
         DataBase.AudioCenter = null;
@@ -72,6 +71,7 @@ public class BaseUi : MonoBehaviour
         DataBase.CanInteractive.Clear();
         DataBase.AllEnemy.Clear();
         DataBase.AllFx.Clear();
+        DataBase.DC = null;
     }
 
     public void Continue()

@@ -69,7 +69,7 @@ public class DataCenter : MonoBehaviour
         }
         return go;
     }
-    public List<GameObject> GetNearestEnemies(Vector3 center,float distance,List<string> excludename)
+    public List<GameObject> GetNearestEnemies(Vector3 center,float distance,List<string> excludename=null)
     {
                 List<GameObject> go=new List<GameObject>();
         foreach(GameObject g in allEnemy)
@@ -105,7 +105,7 @@ public class DataCenter : MonoBehaviour
         }
                 return go;
     }
-      public List<GameObject> GetNearestEnemiesRange(Vector3 center,float distance,List<string> excludename)
+      public List<GameObject> GetNearestEnemiesRange(Vector3 center,float distance,List<string> excludename=null)
     {
                 List<GameObject> go=new List<GameObject>();
         foreach(GameObject g in allEnemy)
@@ -139,7 +139,7 @@ public class DataCenter : MonoBehaviour
         }
                 return go;
     }
-    public GameObject GetNearestInteractive(Vector3 center,float distance,List<string> excludename)
+    public GameObject GetNearestInteractive(Vector3 center,float distance,List<string> excludename=null)
     {
         GameObject go=null;
         if(canInteractive.Count>0)
