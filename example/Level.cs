@@ -78,7 +78,7 @@ public static class Level
         Attack("马步冲拳1", 3, Event(0, "PlaySound", 0, "24_sound_GoodSmack1.wav")), Attack("马步冲拳2", 3),
         Attack("马步冲拳3", 5, Event(0.3f, "SpawnAttackFx")), Attack("马步重拳1", 6), Attack("马步重拳2", 9),
         Attack("冲刺轻拳1", 4, Event(0, "Jump", 1)), Attack("冲刺重拳1", 9, Event(0.25f, "AoeAttack")),
-        Attack("冲刺铁拳1", 10, Event(0, "RealJump", 1), Event(0.1f, "AttackFire")),
+        Attack("冲刺铁拳1", 10, Event(0, "RealJump", 1), Event(0, "Isgod"), Event(0.1f, "AttackFire"), Event(0.35f, "Isgod")),
         Clip("holdup", 0.4f, Event(0.1f, "Holdup"), Event(0.4f, "HoldupOver")),
         Clip("throw", 0.4f, Event(0.1f, "Throw")), Clip("下车", 1),
     }));
@@ -185,14 +185,16 @@ public static class Level
         With<BeginAnimal>(Obj("BeginAnimal", 0, 0, rig.transform), b => b.Spawnpos = Obj("Spawnpos", 0, -6, rig.transform, false).transform);
 
         With<BackGround>(Obj("BackGround", 0, 0), b => b.dicstance = new Vector2(10, 500));
-        With<lookatpoint>(Obj("lookatpoint", 120, -12, null, false));
+        With<lookatpoint>(Obj("lookatpoint", 160, -12, null, false));
         With<lookatpoint>(Obj("boss lookatpoint", 520, -12, null, false));
 
         GameObject barrel = Obj("爆炸物件", 18, -13);
         With<爆炸物件>(barrel, b => b.health = 12);
         With<Interactive>(barrel);
         With<ActiveBase>(barrel);
-        With<Interactive>(Obj("医疗包", 180, -12));
+        GameObject kit = Obj("医疗包", 180, -12);
+        With<Interactive>(kit);
+        With<StaticBase>(kit);
 
         GameObject walker = Enemy("walker", 35, -12, 30, 0);
         Obj("hat", 0, 1, walker.transform);
@@ -207,6 +209,7 @@ public static class Level
         GameObject rider = Obj("roadman", 92, -9);
         With<Animator>(rider, a => a.controller = EnemyController("roadman"));
         With<Roadman>(rider, r => { r.health = 30; r.haveskill = 12; });
+        With<ActiveBase>(rider);
 
         var boys = new List<GameObject>();
         for (int i = 1; i <= 4; i++)
@@ -216,7 +219,9 @@ public static class Level
             With<footboy>(boy);
             boys.Add(boy);
         }
-        With<football>(Obj("足球", 105, -13), f => { f.health = 1000; f.footballer = boys; });
+        GameObject ball = Obj("足球", 105, -13);
+        With<football>(ball, f => { f.health = 1000; f.footballer = boys; });
+        With<ActiveBase>(ball);
 
         GameObject sandman = Enemy("beach man", 140, -12, 30, 0);
         GameObject sand = Obj("沙雕", 137, -12);
@@ -256,6 +261,7 @@ public static class Level
         GameObject e = Obj(name, x, y, parent);
         With<Animator>(e, a => a.controller = extra == null ? EnemyController(name) : EnemyController(name, extra));
         With<EnemyBase>(e, b => { b.health = health; b.haveskill = skill; });
+        With<ActiveBase>(e);
         return e;
     }
 }

@@ -341,6 +341,8 @@ public class Player : Base
             holdgameobject.transform.parent = null;
             holdgameobject.GetComponent<Interactive>().holder = null;
             holdgameobject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
+            // Airborne again, so the throw lands at the height it left from.
+            holdgameobject.GetComponent<Base>().Sky = true;
             // Velocity is zeroed first so each throw starts from rest; facing right the force is
             // (1700, 850).
             holdgameobject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;

@@ -129,7 +129,12 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get => controller;
-            set { controller = value; clip = null; }
+            set
+            {
+                // Another controller starts at its first clip; the same one goes on.
+                if (value != controller) clip = null;
+                controller = value;
+            }
         }
 
         AnimationClip Current => clip ??= Find(controller?.animationClips.FirstOrDefault()?.name ?? "");
