@@ -230,6 +230,7 @@ public static class Level
             n.Animation = Sprites("沙雕", 6);
             n.PlayAwake = false;
         });
+        With<StaticBase>(sand);
         With<BeachManBrain>(sandman, b => b.SandBiuld = sand);
 
         GameObject spawner = Obj("carSpawn", 150, -3, null, false);

@@ -55,7 +55,8 @@ public class Roadman : Base
     }
     public override void MyFixedUpdate()
     {
-        
+        // Once beaten it leaves hurtfly and the flight to HurtFly and the fall.
+        if(health<=0) return;
         // Forces the sit pose and the hover bob every physics step. The bob moves ±1 around the
         // start position in steps of 0.03.
         GetComponent<Animator>().Play("sit2"); 
