@@ -249,9 +249,9 @@ public static class Level
         GameObject.Find("DataCenter").GetComponent<DataCenter>().Players = players;
         With<篮球>(Obj("篮球", 215, -12));
 
-        foreach (float x in new[] { 300f, 350f })
+        for (int i = 1; i <= 2; i++)
         {
-            GameObject bike = Enemy("motorbike", x, -12, 20, 0);
+            GameObject bike = Enemy("motorbike" + i, 250 + 50 * i, -12, 20, 0);
             With<carbrain>(bike);
             With<AfterImageComponent>(bike, a => a.shadow = ghost);
         }

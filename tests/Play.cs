@@ -24,6 +24,17 @@ static class Play
     public static T Get<T>(string name) => Find(name).GetComponent<T>();
     public static string State(GameObject o) => o.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.name;
 
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    public static bool Until(System.Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds; t += Time.fixedDeltaTime)
+        {
+            if (condition()) return true;
+            Keys("wait 0.02");
+        }
+        return condition();
+    }
+
     public static void Place(GameObject o, float x, float y) => o.transform.position = new Vector3(x, y, y / 2);
 
     /// <summary>No script has thrown since the game began.</summary>
