@@ -28,7 +28,7 @@ public static class Program
             var ui = GameObject.Find("UI")?.GetComponent<BaseUi>();
             var button = typeof(BaseUi).GetMethod(words[1]);
             if (ui is null || button is null || button.GetParameters().Length > 0) return "no button " + words[1];
-            button.Invoke(ui, null);
+            Engine.Press(() => button.Invoke(ui, null));
             Engine.Run(Time.fixedDeltaTime);
             return null;
         }

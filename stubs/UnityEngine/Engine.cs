@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Runs 50 frames a second. Each frame: Start before a script's first update, FixedUpdate and
-    /// the Rigidbody2D step (not while timeScale is 0), Update, the animators, coroutines, the
+    /// the Rigidbody2D step (not while timeScale is 0), button presses, Update, the animators, coroutines, the
     /// hooks that run after them (DOTween), the Destroys that are due, then a requested scene load.
     /// </summary>
     public static class Engine
@@ -33,6 +33,11 @@ namespace UnityEngine
         public static bool Quit;
         public static event Action AfterCoroutines;
         public static event Action SceneLoading;
+
+        static readonly List<Action> presses = new List<Action>();
+
+        /// <summary>A UI button press: it runs at the start of the next frame's Update, as the event system's does.</summary>
+        public static void Press(Action button) => presses.Add(button);
 
         public static void AddScene(string name, Action build) => scenes[name] = build;
 
@@ -79,6 +84,12 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour b in Live<MonoBehaviour>()) Tick(b, "FixedUpdate");
                 foreach (Rigidbody2D body in Live<Rigidbody2D>()) body.Step();
+            }
+            foreach (Action press in presses.ToList())
+            {
+                presses.Remove(press);
+                try { press(); }
+                catch (Exception e) { Report(e); }
             }
             foreach (MonoBehaviour b in Live<MonoBehaviour>()) Tick(b, "Update");
             foreach (Animator a in Live<Animator>()) if (a.Alive) a.Step(Time.deltaTime);
