@@ -116,7 +116,8 @@ namespace UnityEngine
     /// <summary>
     /// Plays one clip at a time, looping, and calls each of its events' methods on every script
     /// of the object as the clip's time passes. A bool set true that names one of the
-    /// controller's clips moves the state there, as the controller's transitions would.
+    /// controller's clips moves the state there, as the controller's transitions would: at once
+    /// from a clip without events, else once the clip has played through.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -124,6 +125,7 @@ namespace UnityEngine
         public float speed = 1;
         AnimationClip clip;
         float clipTime;
+        bool playedThrough;
         int plays;
 
         public RuntimeAnimatorController runtimeAnimatorController
@@ -154,12 +156,14 @@ namespace UnityEngine
         {
             clip = Find(state);
             clipTime = time;
+            playedThrough = false;
             plays++;
         }
 
         public void SetBool(string name, bool value)
         {
-            if (value && Current.name != name && controller != null && controller.animationClips.Any(c => c != null && c.name == name))
+            if (value && Current.name != name && (Current.events.Length == 0 || playedThrough) &&
+                controller != null && controller.animationClips.Any(c => c != null && c.name == name))
                 Enter(name, 0);
         }
 
@@ -174,6 +178,7 @@ namespace UnityEngine
             while (to >= length)
             {
                 if (!Fire(playing, from, length, play)) return;
+                playedThrough = true;
                 from = 0;
                 to -= length;
             }
