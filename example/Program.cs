@@ -46,13 +46,21 @@ public static class Program
         return null;
     }
 
+    /// <summary>The open panel and the time it shows: "pause 12", "game over 40", "victory 90" or "none".</summary>
+    public static string Panel()
+    {
+        Transform ui = GameObject.Find("UI")?.transform;
+        if (ui is null) return "none";
+        foreach (var (index, name, holder) in new[] { (1, "pause", 3), (2, "game over", 2), (3, "victory", 2) })
+            if (ui.GetChild(index).gameObject.activeSelf)
+                return name + " " + ui.GetChild(index).GetChild(holder).GetChild(0).GetComponent<UnityEngine.UI.Text>().text;
+        return "none";
+    }
+
     /// <summary>Time, player, camera, open panel, and the enemies within 15 of the player.</summary>
     public static string Status()
     {
         var camera = Camera.main;
-        var ui = GameObject.Find("UI");
-        string panel = ui is null ? "none" : new[] { (1, "pause"), (2, "game over"), (3, "victory") }
-            .Where(p => ui.transform.GetChild(p.Item1).gameObject.activeSelf).Select(p => p.Item2).FirstOrDefault() ?? "none";
         string text = $"t={Time.time:0.00} clock={DataBase.DC?.Gametime}";
         var player = GameObject.Find("Player")?.GetComponent<Player>();
         if (player is null) text += " player: not yet";
@@ -61,7 +69,7 @@ public static class Program
             text += $" player=({player.transform.position.x:0.00}, {player.transform.position.y:0.00}) hp={player.health:0}" +
                     $" anim={player.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.name}" + (player.FlyState ? " flying" : "");
         }
-        text += $" camera x={camera?.transform.position.x:0.00} panel={panel}";
+        text += $" camera x={camera?.transform.position.x:0.00} panel={Panel()}";
         if (player is not null && DataBase.DC is not null)
         {
             var near = DataBase.AllEnemy.Where(e => e && e != player.gameObject && Vector3.Distance(e.transform.position, player.transform.position) < 15)

@@ -77,7 +77,7 @@ public class BossTests
         Assert.Null(Play.Find("Boss(Clone)"));
         Assert.NotNull(Play.Find("爆炸(Clone)"));
         Play.Keys("wait 0.6");
-        Assert.Equal("victory " + DataBase.DC.Gametime, Play.Panel());
+        Assert.Equal("victory " + DataBase.DC.Gametime, Program.Panel());
         Assert.Equal(0, Time.timeScale);
         Play.NoErrors();
     }

@@ -11,13 +11,13 @@ public class FlowTests
         Play.Player.GetAttack(46, null);
         Assert.Equal(0.75f, DataBase.PlayerHealthBar, 2);
         Play.Keys("Escape 0.1");
-        Assert.Equal("pause " + DataBase.DC.Gametime, Play.Panel());
+        Assert.Equal("pause " + DataBase.DC.Gametime, Program.Panel());
         Assert.Equal(0, Time.timeScale);
         int clock = DataBase.DC.Gametime;
         Play.Keys("wait 2");
         Assert.Equal(clock, DataBase.DC.Gametime);
         Play.Keys("click Continue");
-        Assert.Equal("none", Play.Panel());
+        Assert.Equal("none", Program.Panel());
         Play.Keys("wait 2");
         Assert.Equal(clock + 2, DataBase.DC.Gametime);
         var oldCenter = DataBase.DC;
@@ -40,9 +40,9 @@ public class FlowTests
         Play.Player.GetAttack(300, null);
         Assert.True(DataBase.Playerdie);
         Play.Keys("wait 0.9");
-        Assert.Equal("none", Play.Panel());
+        Assert.Equal("none", Program.Panel());
         Play.Keys("wait 0.2");
-        Assert.Equal("game over " + DataBase.DC.Gametime, Play.Panel());
+        Assert.Equal("game over " + DataBase.DC.Gametime, Program.Panel());
         Assert.Equal(0, Time.timeScale);
         Play.NoErrors();
     }

@@ -35,16 +35,6 @@ static class Play
         return condition();
     }
 
-    /// <summary>The open panel and the time it shows, as the status line names it.</summary>
-    public static string Panel()
-    {
-        var ui = Find("UI").transform;
-        foreach (var (index, name, holder) in new[] { (1, "pause", 3), (2, "game over", 2), (3, "victory", 2) })
-            if (ui.GetChild(index).gameObject.activeSelf)
-                return name + " " + ui.GetChild(index).GetChild(holder).GetChild(0).GetComponent<UnityEngine.UI.Text>().text;
-        return "none";
-    }
-
     public static void Place(GameObject o, float x, float y) => o.transform.position = new Vector3(x, y, y / 2);
 
     /// <summary>No script has thrown since the game began.</summary>
