@@ -57,7 +57,7 @@ public static class Program
         return "none";
     }
 
-    /// <summary>Time, player, camera, open panel, and the enemies within 15 of the player.</summary>
+    /// <summary>Time, player, camera, open panel, and the enemies within 15 of the player, where they are.</summary>
     public static string Status()
     {
         var camera = Camera.main;
@@ -73,7 +73,7 @@ public static class Program
         if (player is not null && DataBase.DC is not null)
         {
             var near = DataBase.AllEnemy.Where(e => e && e != player.gameObject && Vector3.Distance(e.transform.position, player.transform.position) < 15)
-                .Select(e => $"{e.name} {e.GetComponent<Base>().health:0}");
+                .Select(e => $"{e.name} {e.GetComponent<Base>().health:0} at ({e.transform.position.x:0.0}, {e.transform.position.y:0.0})");
             text += " near: " + (near.Any() ? string.Join(", ", near) : "none");
         }
         return text;
