@@ -91,6 +91,7 @@ namespace DG.Tweening
         internal readonly List<(float at, Tween tween, TweenCallback callback)> items = new List<(float, Tween, TweenCallback)>();
         int fired;
 
+        // A sequence's ease runs over its whole timeline; unset, it is Linear, unlike a tweener's.
         internal Sequence() { ease = Ease.Linear; }
 
         // Runs, in order, what the timeline has reached; a Kill from a callback stops the rest.
