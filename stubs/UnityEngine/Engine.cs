@@ -92,7 +92,7 @@ namespace UnityEngine
                 catch (Exception e) { Report(e); }
             }
             foreach (MonoBehaviour b in Live<MonoBehaviour>()) Tick(b, "Update");
-            foreach (Animator a in Live<Animator>()) if (a.Alive) a.Step(Time.deltaTime);
+            foreach (Animator a in Live<Animator>()) if (a.gameObject.activeInHierarchy) a.Step(Time.deltaTime);
             foreach (Coroutine c in coroutines.ToList()) StepCoroutine(c);
             coroutines.RemoveAll(c => c.done);
             AfterCoroutines?.Invoke();
