@@ -390,7 +390,8 @@ public class Player : Base
     {
         foreach (var a in DataBase.DC.GetNearestEnemiesRange(transform.position, 4))
         {
-            a.GetComponent<Base>().GetAttack(10, gameObject);
+            if (a != gameObject)
+                a.GetComponent<Base>().GetAttack(10, gameObject);
         }
     }
     public void Jump(float Hight)

@@ -224,8 +224,10 @@ public class PlayerTests
     {
         Play.NewGame();
         var walker = Walker();
+        float health = Play.Player.health;
         Play.Player.AoeAttack();
         Assert.Equal(20, walker.health);
+        Assert.Equal(health, Play.Player.health);
         float y = At.y, x = At.x;
         Play.Player.RealJump(1);
         Play.Keys("wait 0.26");
