@@ -272,7 +272,7 @@ public class Base : MonoBehaviour
             {
                 recovergetattackcd-=0.01f;
             }
-            else
+            else if(!sky)
             {
                 continuitygetattack=1;
             }

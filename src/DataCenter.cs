@@ -30,19 +30,15 @@ public class DataCenter : MonoBehaviour
     public List<GameObject> Players;
 
     /// <summary>
-    /// Walks allEnemy, replacing the pick with any closer one whose name contains no excluded
-    /// string; returns null only when the list is empty.
+    /// Walks allEnemy within distance, replacing the pick with any closer one whose name contains
+    /// no excluded string; returns null when there is none.
     /// </summary>
     public GameObject GetNearestEnemy(Vector3 center,float distance,List<string> excludename)
     {
         GameObject go=null;
-        if(allEnemy.Count>0)
-        {
-            go=allEnemy[0];
-        }
         foreach(GameObject g in allEnemy)
         {
-            if(Vector3.Distance(g.transform.position,center)<Vector3.Distance(center,go.transform.position))
+            if(Vector3.Distance(g.transform.position,center)<=distance&&(go==null||Vector3.Distance(g.transform.position,center)<Vector3.Distance(center,go.transform.position)))
             {
                  // Exclusion is a substring test, so "Boss" excludes any name containing it.
                  if(excludename!=null)
@@ -142,16 +138,12 @@ public class DataCenter : MonoBehaviour
     public GameObject GetNearestInteractive(Vector3 center,float distance,List<string> excludename=null)
     {
         GameObject go=null;
-        if(canInteractive.Count>0)
-        {
-            go=canInteractive[0];
-        }
         foreach(GameObject g in canInteractive)
         {
-            // Only candidates strictly inside distance can replace the pick.
+            // Only candidates strictly inside distance can become the pick.
             if(Vector3.Distance(g.transform.position,center)<distance)
             {
-                if(Vector3.Distance(g.transform.position,center)<Vector3.Distance(center,go.transform.position))
+                if(go==null||Vector3.Distance(g.transform.position,center)<Vector3.Distance(center,go.transform.position))
             {
                 if(excludename!=null)
                  {
@@ -176,7 +168,7 @@ public class DataCenter : MonoBehaviour
             }
             }
         }
-        // The first entry is the default pick, so it is dropped here if it lies beyond distance.
+        // Every pick lies strictly inside distance, so this drop no longer fires.
         if(go!=null)
         {
             if(Vector3.Distance(go.transform.position,center)>distance)

@@ -55,10 +55,10 @@ public class NormalBrain : MonoBehaviour
 
     public void Start() {
         List<Sprite> clothandhat=DataBase.DC.GetClothAndHat();
-        // Assumes child 0 and child 1 both carry a SpriteRenderer. Only empty sprites are
-        // replaced.
+        // Each of child 0 and, where there is one, child 1 must carry a SpriteRenderer. Only empty
+        // sprites are replaced.
         if(transform.childCount>0) {
-            if(transform.GetChild(1).GetComponent<SpriteRenderer>().sprite==null)
+            if(transform.childCount>1&&transform.GetChild(1).GetComponent<SpriteRenderer>().sprite==null)
                 transform.GetChild(1).GetComponent<SpriteRenderer>().sprite=clothandhat[0];
             if(transform.GetChild(0).GetComponent<SpriteRenderer>().sprite==null)
                 transform.GetChild(0).GetComponent<SpriteRenderer>().sprite=clothandhat[1];

@@ -17,8 +17,8 @@ public class Roadman : Base
     public override void GetAttack(float damage,GameObject attacker)
     {
         base.GetAttack(damage,attacker);
-        // Every hit reflects 3 damage back, so the attacker must be non-null and carry Base.
-        attacker.GetComponent<Base>().GetAttack(3,gameObject);
+        // Every hit with an attacker reflects 3 damage back, so the attacker must carry Base.
+        if(attacker!=null) attacker.GetComponent<Base>().GetAttack(3,gameObject);
         if(health<=0) {
             GetComponent<Animator>().Play("hurtfly",0,0f);
         }

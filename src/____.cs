@@ -27,10 +27,10 @@ public class BeachManBrain : MonoBehaviour
             StartCoroutine(Beginability());
             angry = true;
         }
-        // The die flag is never set here, so Die is called every physics step while health stays
-        // below zero.
+        // The die flag makes Die run once when health drops below zero.
         if (GetComponent<Base>().health < 0 && !die)
         {
+            die = true;
             GetComponent<Base>().Die();
         }
     }

@@ -117,7 +117,7 @@ public class 篮球 : MonoBehaviour
                 Ower = DataBase.Player.gameObject;
                 return;
             }
-            Ower = sb;
+            if (sb != null) Ower = sb;
 
         }
     }

@@ -74,6 +74,7 @@ public class PlayerTests
         Play.Keys("wait 0.3");
         Assert.Equal(18, walker.health);
         Assert.True(walker.Sky);
+        Assert.Equal(3, walker.Continuitygetattack);
         Play.Keys("wait 1.2");
         Assert.False(walker.Sky);
         Play.Keys("wait 2");

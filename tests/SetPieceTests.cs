@@ -23,6 +23,12 @@ public class SetPieceTests
         Play.Keys("wait 1");
         Assert.Equal(176, Play.Player.health);
         Assert.DoesNotContain(players, p => p.isstop);
+        Play.Place(Play.Player.gameObject, 250, -12);
+        foreach (var p in players) Object.Destroy(p.gameObject);
+        Assert.True(Play.Until(() => !ball.iscd, 2));
+        Play.Place(Play.Player.gameObject, 215, -12);
+        Play.Keys("wait 0.5");
+        Assert.False(ball.iscd);
         Play.NoErrors();
     }
 

@@ -24,6 +24,9 @@ public class StreetTests
         float x = Pos(walker.gameObject).x;
         Play.Keys("wait 1");
         Assert.Equal(x, Pos(walker.gameObject).x);
+        walker.transform.GetChild(1).parent = null;
+        Object.Instantiate(walker.gameObject);
+        Play.Keys("wait 0.1");
         Play.NoErrors();
     }
 
