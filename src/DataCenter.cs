@@ -168,14 +168,6 @@ public class DataCenter : MonoBehaviour
             }
             }
         }
-        // Every pick lies strictly inside distance, so this drop no longer fires.
-        if(go!=null)
-        {
-            if(Vector3.Distance(go.transform.position,center)>distance)
-            {
-                go=null;
-            }
-        }
         return go;
     }
     public List<GameObject> GetNearestInteractivies(Vector3 center,float distance,List<string> excludename)
