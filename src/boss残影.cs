@@ -9,10 +9,10 @@ public class boss残影 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(残影q());
+        StartCoroutine(生成残影());
     }
 
-    IEnumerator 残影q()
+    IEnumerator 生成残影()
     {
         // While dodging, leaves a fading afterimage every 0.01 s, each destroyed after 0.5 s.
         while (true) 

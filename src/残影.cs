@@ -8,9 +8,9 @@ public class 残影 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(残影q());
+        StartCoroutine(生成残影());
     }
-    IEnumerator 残影q()
+    IEnumerator 生成残影()
     {
         while (true)
         {
