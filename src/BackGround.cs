@@ -11,11 +11,11 @@ public class BackGround : MonoBehaviour
         if(DataBase.GameBegin&&DataBase.Player.transform.position.x>dicstance.x&&DataBase.Player.transform.position.x<dicstance.y)
         {
             Vector3 dir=DataBase.Player.GetComponent<Base>().Direction;
-            float movdspeed=DataBase.Player.GetComponent<Base>().RunSpeed;
+            float runspeed=DataBase.Player.GetComponent<Base>().RunSpeed;
             // Y is dropped so jumps leave the layer still; speed is run speed times movespeed,
             // e.g. 7 * 0.65 = 4.55 units/s.
             dir.y=0;
-            transform.Translate(dir*Time.deltaTime*(movdspeed*movespeed));
+            transform.Translate(dir*Time.deltaTime*(runspeed*movespeed));
         }   
     }
 }

@@ -27,16 +27,16 @@ public class BossBrain : MonoBehaviour
         {
             // Range is 0 to 5: 1 is tornado, 2 dash, 3 sword spin, and 0, 4 and 5 move; a skill
             // may still refuse its own conditions.
-            int ass = Random.Range(0, 6);
-            if (ass == 1)
+            int skill = Random.Range(0, 6);
+            if (skill == 1)
             {
                 发射龙卷();
             }
-            else if (ass > 1 && ass < 3)
+            else if (skill > 1 && skill < 3)
             {
                 快速近身();
             }
-            else if (ass == 3)
+            else if (skill == 3)
             {
                 大招();
             }

@@ -28,19 +28,19 @@ public class Car : MonoBehaviour
             yield return transform.DOMove(points[4].position, 2f).WaitForCompletion();
             DataBase.AudioCenter.PlaySound("1_sound_trucks_moving", transform.position);
             yield return transform.DOMove(points[6].position, 1).SetEase(Ease.Linear).WaitForCompletion();
-            bool dadas = false;
+            bool roadmangone = false;
             // A destroyed roadman compares equal to null in Unity; if any is gone the car drives
             // on to point 5, otherwise it plays a hit effect, spins and heads to 7.
             foreach (var a in CarSpawn.roadmans)
             {
                 if (a == null)
                 {
-                    dadas = true;
+                    roadmangone = true;
                     break;
                 }
             }
             Tween tween;
-            if (dadas)
+            if (roadmangone)
                 tween = transform.DOMove(points[5].position, 2f);
             else
             {

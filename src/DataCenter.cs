@@ -43,16 +43,16 @@ public class DataCenter : MonoBehaviour
                  // Exclusion is a substring test, so "Boss" excludes any name containing it.
                  if(excludename!=null)
                  {
-                     bool isexc=true;
+                     bool included=true;
                      foreach(string n in excludename)
                      {
                          if(g.name.Contains(n))
                          {
-                             isexc=false;
+                             included=false;
                              break;
                          }
                      }
-                     if(isexc)
+                     if(included)
                      {
                          go=g;
                      }
@@ -78,16 +78,16 @@ public class DataCenter : MonoBehaviour
                       {
                            if(excludename!=null)
                                 {
-                                    bool isexc=true;
+                                    bool included=true;
                                     foreach(string n in excludename)
                                     {
                                         if(g.name.Contains(n))
                                         {
-                                            isexc=false;
+                                            included=false;
                                             break;
                                         }
                                     }
-                                    if(isexc)
+                                    if(included)
                                     {
                                         go.Add(g);
                                     }
@@ -112,16 +112,16 @@ public class DataCenter : MonoBehaviour
                       
                            if(excludename!=null)
                                 {
-                                    bool isexc=true;
+                                    bool included=true;
                                     foreach(string n in excludename)
                                     {
                                         if(g.name.Contains(n))
                                         {
-                                            isexc=false;
+                                            included=false;
                                             break;
                                         }
                                     }
-                                    if(isexc)
+                                    if(included)
                                     {
                                         go.Add(g);
                                     }
@@ -147,16 +147,16 @@ public class DataCenter : MonoBehaviour
             {
                 if(excludename!=null)
                  {
-                     bool isexc=true;
+                     bool included=true;
                      foreach(string n in excludename)
                      {
                          if(g.name.Contains(n))
                          {
-                             isexc=false;
+                             included=false;
                              break;
                          }
                      }
-                     if(isexc)
+                     if(included)
                      {
                          go=g;
                      }
@@ -179,16 +179,16 @@ public class DataCenter : MonoBehaviour
             {
                 if(excludename!=null)
                  {
-                     bool isexc=true;
+                     bool included=true;
                      foreach(string n in excludename)
                      {
                          if(g.name.Contains(n))
                          {
-                             isexc=false;
+                             included=false;
                              break;
                          }
                      }
-                     if(isexc)
+                     if(included)
                      {
                          go.Add(g);
                      }

@@ -477,50 +477,50 @@ public class Player : Base
         if (IsAttack == false)
         {
             string state = "";
-            bool issave = false;
+            bool canplay = false;
             bool begins0 = false;
             switch (type)
             {
                 case 1:
                     state = "马步冲拳";
-                    issave = judgehavegesture(state);
+                    canplay = judgehavegesture(state);
                     break;
                 case 2:
                     state = "马步重拳";
-                    issave = judgehavegesture(state);
+                    canplay = judgehavegesture(state);
                     break;
                 case 3:
                     state = "冲刺轻拳1";
-                    issave = true;
+                    canplay = true;
                     begins0 = true;
                     break;
                 case 4:
                     state = "冲刺重拳";
-                    issave = judgehavegesture(state);
+                    canplay = judgehavegesture(state);
                     break;
                 case 5:
                     state = "holdup";
-                    issave = true;
+                    canplay = true;
                     begins0 = true;
                     break;
                 case 6:
                     state = "throw";
-                    issave = true;
+                    canplay = true;
                     begins0 = true;
                     break;
                 case 7:
                     state = "throw";
-                    issave = true;
+                    canplay = true;
                     begins0 = true;
                     break;
                 case 8:
                     state = "冲刺铁拳1";
-                    issave = true;
+                    canplay = true;
                     begins0 = true;
                     break;
             }
            
-            if (issave)
+            if (canplay)
             {
                 IsRun = false;
                 IsAttack = true;

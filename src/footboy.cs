@@ -7,7 +7,7 @@ public class footboy : MonoBehaviour
 {
     public GameObject 足球;
     public GameObject aim;
-    private bool gotoanimal;
+    private bool attackstarted;
     private bool fly;
     public Vector3 skypos;
     public bool isallrepare;
@@ -38,9 +38,9 @@ public class footboy : MonoBehaviour
     void FixedUpdate()
     {
         
-        // The gotoanimal flag makes the attack coroutine start only once.
-        if(GetComponent<Base>().BrainBegin&&!gotoanimal) {
-            gotoanimal=true;
+        // The attackstarted flag makes the attack coroutine start only once.
+        if(GetComponent<Base>().BrainBegin&&!attackstarted) {
+            attackstarted=true;
             StartCoroutine(攻击());
 
         }else if(!GetComponent<Base>().IsAttack&&!GetComponent<Base>().isstop&&!GetComponent<Base>().BrainBegin) {

@@ -124,11 +124,11 @@ public class 篮球 : MonoBehaviour
 
     GameObject getplayer()
     {
-        bool SuccessfullyFound = true;
+        bool searching = true;
         int count = 0;
         GameObject gm = null;
         // Tries up to 100 random picks, dropping null entries, and may return null.
-        while (SuccessfullyFound && count < 100)
+        while (searching && count < 100)
         {
             count++;
             if (DataBase.DC.Players.Count <= 0)
@@ -142,7 +142,7 @@ public class 篮球 : MonoBehaviour
             }
             if (gm != null)
             {
-                SuccessfullyFound = false;
+                searching = false;
             }
         }
         return gm;
