@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Playables;
 
 /// <summary>
 /// Shared fighter state: health, facing, airborne physics, hit and attack combo counters, and the

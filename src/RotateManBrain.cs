@@ -30,7 +30,7 @@ public class RotateManBrain : MonoBehaviour
             {
                 // Distance is measured from this object, not from the spinning parent, so the
                 // 2-unit hit radius moves with it.
-                if (UnityEngine.Vector3.Distance(DataBase.Player.transform.position, transform.position) < 2f)
+                if (Vector3.Distance(DataBase.Player.transform.position, transform.position) < 2f)
                 {
                     DataBase.Player.GetComponent<Base>().GetAttack(10, gameObject);
                     DataBase.AudioCenter.PlaySound("14_sound_HardPunch3.wav");

@@ -12,7 +12,7 @@ public class Skill : MonoBehaviour
         GameObject s = DataBase.DC.SpawnFx("黄环", transform.position, 1);
         // The ring is parented so it follows the caster, placed 0.95 below the origin.
         s.transform.parent = transform;
-        s.transform.localPosition = Vector3.zero + new Vector3(0, -0.95f,0.001f);
+        s.transform.localPosition = new Vector3(0, -0.95f,0.001f);
     }
 
     //封印技能

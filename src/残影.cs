@@ -22,10 +22,10 @@ public class 残影 : MonoBehaviour
                 g.transform.position = transform.position + new Vector3(0, 0, 0.01f);
                 // The fade ends at 0.1 s, before the 0.2 s destroy, so the tween finishes on a
                 // live object.
-                g.GetComponent<SpriteRenderer>().DOFade(0, 0.1f); ;
+                g.GetComponent<SpriteRenderer>().DOFade(0, 0.1f);
                 if(GetComponent<Base>().Direction.x==-1)
                 {
-                    g.GetComponent<SpriteRenderer>().flipX = true; ;
+                    g.GetComponent<SpriteRenderer>().flipX = true;
                 }
                 Destroy(g, 0.2f);
             }

@@ -88,9 +88,3 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 }
-
-namespace UnityEngine.Playables
-{
-    // src/Base.cs names this namespace and uses nothing from it.
-    internal static class Empty { }
-}
