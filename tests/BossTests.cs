@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 11: the boss fight.
+// The boss fight.
 public class BossTests
 {
     static Boss Boss => Play.Get<Boss>("Boss(Clone)");

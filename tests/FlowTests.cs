@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: health bars, pause, continue, restart, quit, game over. Job 13: sound.
+// Health bars, pause, continue, restart, quit, game over; sound.
 public class FlowTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 5: moving, fighting, picking up, skills.
+// Moving, fighting, picking up, skills.
 public class PlayerTests
 {
     static Vector3 At => Play.Player.transform.position;

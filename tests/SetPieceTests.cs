@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 to 10: basketball, football, traffic, motorbike riders.
+// Basketball, football, traffic, motorbike riders.
 public class SetPieceTests
 {
     static Vector3 Pos(GameObject o) => o.transform.position;

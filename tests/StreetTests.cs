@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 6: the street enemies.
+// The street enemies.
 public class StreetTests
 {
     static Vector3 Pos(GameObject o) => o.transform.position;
