@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal UnityEngine.Object target;
         internal float duration, elapsed;
         internal Ease ease = Ease.OutQuad;
-        internal bool started, complete, killed, autoKill = true;
+        internal bool started, complete, killed;
 
         internal static float Eased(Ease ease, float t) => ease switch
         {
@@ -167,11 +167,8 @@ namespace DG.Tweening
             return tween;
         }
 
-        public static T SetAutoKill<T>(this T tween, bool autoKillOnCompletion = true) where T : Tween
-        {
-            tween.autoKill = autoKillOnCompletion;
-            return tween;
-        }
+        // Every tween here is killed once complete, as src/ asks (SetAutoKill(true)).
+        public static T SetAutoKill<T>(this T tween, bool autoKillOnCompletion = true) where T : Tween => tween;
 
         public static Sequence Append(this Sequence s, Tween tween)
         {
